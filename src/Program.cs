@@ -60,6 +60,8 @@ namespace DmsImporter
 
         public static void PrintToDebugFile(string debug_text)
         {
+            // Append the text to the debug file in the user's temporary folder
+            File.AppendAllText(Path.Combine(Path.GetTempPath(), "DmsImporterDebug.txt"), debug_text + Environment.NewLine);
         }
     }
 

@@ -9,7 +9,7 @@ namespace DmsImporter.Tests
     {
         /// <summary>
         /// Starts DmsImporter.exe with mono on a data file, as the README does, and checks what
-        /// the Excel stand-in was asked.
+        /// the Excel stand-in was asked and what the debug file holds.
         /// </summary>
         [Theory]
         [InlineData("12.5\t3.1", 1)]
@@ -31,6 +31,7 @@ namespace DmsImporter.Tests
             start_info.UseShellExecute = false;
             start_info.RedirectStandardOutput = true;
             start_info.EnvironmentVariables["MONO_REGISTRY_PATH"] = "stubs/registry";
+            start_info.EnvironmentVariables["TMPDIR"] = folder;
 
             string output;
             using (Process process = Process.Start(start_info))
@@ -49,6 +50,10 @@ namespace DmsImporter.Tests
                 "Excel ran DmsUtilities.xla!Import.OpenFromExplorer(" + dms_filepath + ", " + dec_sep + ")\n",
                 output);
 
+            string debug_text = File.ReadAllText(Path.Combine(folder, "DmsImporterDebug.txt"));
+            Assert.Contains("Started new DmsImporter task", debug_text);
+            Assert.Contains(dms_filepath, debug_text);
+            Assert.Contains("Decimal separator code: " + dec_sep, debug_text);
         }
     }
 }
