@@ -98,7 +98,8 @@ namespace DmsImporter
                 if (rkapp_belbevio != null)
                 {
                     rkapp_dmsutilities = rkapp_belbevio.OpenSubKey("DMSUtilities");
-                    dmsUtilityInstallPath_ = (string)rkapp_dmsutilities.GetValue("InstallDir");
+                    if (rkapp_dmsutilities != null)
+                        dmsUtilityInstallPath_ = (string)rkapp_dmsutilities.GetValue("InstallDir", dmsUtilityInstallPath_);
                 }
 
                 // Clean up

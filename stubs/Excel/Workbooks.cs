@@ -18,7 +18,8 @@ namespace Microsoft.Office.Interop.Excel
             if (!File.Exists(Filename))
                 throw new FileNotFoundException("'" + Filename + "' could not be found.", Filename);
 
-            openNames.Add(Path.GetFileName(Filename));
+            // Excel takes Windows paths, so a backslash ends a folder name as well.
+            openNames.Add(Filename.Substring(Filename.LastIndexOfAny(new[] { '/', '\\' }) + 1));
             Console.WriteLine("Excel opened " + Filename);
         }
 
