@@ -18,8 +18,7 @@ namespace Microsoft.Office.Interop.Excel
             if (!File.Exists(Filename))
                 throw new FileNotFoundException("'" + Filename + "' could not be found.", Filename);
 
-            // Excel takes Windows paths, so a backslash ends a folder name as well.
-            openNames.Add(Filename.Substring(Filename.LastIndexOfAny(new[] { '/', '\\' }) + 1));
+            openNames.Add(Path.GetFileName(Filename));
             Console.WriteLine("Excel opened " + Filename);
         }
 
