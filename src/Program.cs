@@ -265,7 +265,7 @@ namespace DmsImporter
             // verify if its first field contains a ".".
 
             StreamReader sRead = null;
-            string firstLine = null;
+            string fourthLine = null;
             string[] words = null;
 
             try
@@ -281,10 +281,10 @@ namespace DmsImporter
                 string line3 = sRead.ReadLine();
 
                 // Read the 4th line.
-                firstLine = sRead.ReadLine();
+                fourthLine = sRead.ReadLine();
                 
                 //  Split results using tab delimiter
-                words = firstLine.Split('\t');
+                words = fourthLine.Split('\t');
 
             }
             catch (Exception ex)
