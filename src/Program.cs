@@ -276,9 +276,9 @@ namespace DmsImporter
                 sRead = new StreamReader(filepath);
                 
                 // Skip the first 3 lines.
-                string line1 = sRead.ReadLine();
-                string line2 = sRead.ReadLine();
-                string line3 = sRead.ReadLine();
+                sRead.ReadLine();
+                sRead.ReadLine();
+                sRead.ReadLine();
 
                 // Read the 4th line.
                 fourthLine = sRead.ReadLine();
